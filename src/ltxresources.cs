@@ -29,9 +29,9 @@ namespace Lormerio.Common
             try
             {
                 if (preStr == null)
-                    resStr = m_resourceManager.GetString(keyStr);
+                    resStr = m_resourceManager.GetString(keyStr, m_cultureInfo);
                 else
-                    resStr = m_resourceManager.GetString(preStr + "." + keyStr);
+                    resStr = m_resourceManager.GetString(preStr + "." + keyStr, m_cultureInfo);
                 int begI = 0;
                 // The resource text holds literal backslash-n pairs; each is replaced by a real
                 // line break, and the search resumes two characters later, past the pair.

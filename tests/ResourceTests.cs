@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Resources;
 using Lormerio.Common;
 using Xunit;
@@ -26,6 +27,22 @@ namespace Tests
             Assert.Equal("Missing", EvletixResource.GetString("Pre", "Missing"));
             EvletixResource.ResourceManager = null;
             Assert.Equal("Key", EvletixResource.GetString(null, "Key"));
+        }
+
+        [Fact]
+        public void GetStringReadsTheCultureTheCallerSet()
+        {
+            EvletixResource.ResourceManager = m_strings;
+            try
+            {
+                EvletixResource.Culture = new CultureInfo("fr");
+                Assert.Equal("Simple", EvletixResource.GetString(null, "Key"));
+            }
+            finally
+            {
+                EvletixResource.Culture = null;
+            }
+            Assert.Equal("Plain", EvletixResource.GetString(null, "Key"));
         }
     }
 }
