@@ -164,13 +164,14 @@ namespace Lormerio.Common
             System.Collections.Generic.SortedDictionary<string, string> nams = new System.Collections.Generic.SortedDictionary<string, string>();
             try
             {
-                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-                    "HARDWARE\\DEVICEMAP\\SERIALCOMM");
+                using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
+                    "HARDWARE\\DEVICEMAP\\SERIALCOMM"))
+                {
+                    string[] subkeys = rk.GetValueNames();
 
-                string[] subkeys = rk.GetValueNames();
-
-                for (int j = 0; j < subkeys.Length; j++)
-                    nams.Add((string)rk.GetValue(subkeys[j]), subkeys[j]);
+                    for (int j = 0; j < subkeys.Length; j++)
+                        nams.Add((string)rk.GetValue(subkeys[j]), subkeys[j]);
+                }
             }
             catch { }
             return nams;
@@ -186,10 +187,11 @@ namespace Lormerio.Common
             string[] ret;
             try
             {
-                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-                    "HARDWARE\\DEVICEMAP\\SERIALCOMM");
-
-                ret = rk.GetValueNames();
+                using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
+                    "HARDWARE\\DEVICEMAP\\SERIALCOMM"))
+                {
+                    ret = rk.GetValueNames();
+                }
             }
             catch { ret = new string[0]; }
             return ret;
@@ -204,14 +206,15 @@ namespace Lormerio.Common
             string[] ret;
             try
             {
-                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-                    "HARDWARE\\DEVICEMAP\\SERIALCOMM");
+                using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
+                    "HARDWARE\\DEVICEMAP\\SERIALCOMM"))
+                {
+                    string[] subkeys = rk.GetValueNames();
 
-                string[] subkeys = rk.GetValueNames();
-
-                ret = new string[subkeys.Length];
-                for (int j = 0; j < subkeys.Length; j++)
-                    ret[j] = (string)rk.GetValue(subkeys[j]);
+                    ret = new string[subkeys.Length];
+                    for (int j = 0; j < subkeys.Length; j++)
+                        ret[j] = (string)rk.GetValue(subkeys[j]);
+                }
             }
             catch { ret = new string[0]; }
             return ret;

@@ -16,6 +16,10 @@ namespace Tests
                 key.SetValue(@"\Device\Serial0", "COM1");
                 key.SetValue(@"\Device\USBSER000", "COM7");
             }
+            // Mono keeps each open key in KeyHandler.key_to_handler until it is closed.
+            var openKeys = (System.Collections.Hashtable)typeof(Registry).Assembly.GetType("Microsoft.Win32.KeyHandler")
+                .GetField("key_to_handler", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+            int openBefore = openKeys.Count;
             try
             {
                 var ports = EvletixCommon.GetComDictionary();
@@ -27,6 +31,7 @@ namespace Tests
                 string[] names = EvletixCommon.GetComNames();
                 System.Array.Sort(names);
                 Assert.Equal(new[] { "COM1", "COM7" }, names);
+                Assert.Equal(openBefore, openKeys.Count);
             }
             finally
             {
