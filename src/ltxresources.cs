@@ -73,7 +73,7 @@ namespace Lormerio.Common
             string revStr = v.Revision.ToString();
             string relStr = "";
             char zero = '0';
-            char[] Ntrim = { zero };
+            char[] trimChars = { zero };
             string relType = "";
 
             string minVerStr = v.Minor.ToString();
@@ -82,7 +82,7 @@ namespace Lormerio.Common
             if (minVerStr.Length > 2)
             {
                 patchStr = minVerStr.Substring(minVerStr.Length - 2, 2);
-                patchStr = patchStr.TrimStart(Ntrim);
+                patchStr = patchStr.TrimStart(trimChars);
                 if (patchStr == "")
                     patchStr = "0";
                 minorStr = minVerStr.Substring(0, minVerStr.Length - 2);
@@ -107,7 +107,7 @@ namespace Lormerio.Common
             if (revStr.Length > 1)
             {
                 relStr = revStr.Substring(1);
-                relStr = relStr.TrimStart(Ntrim);
+                relStr = relStr.TrimStart(trimChars);
             }
 
             string strVer = v.Major.ToString() + "." + minorStr + "." + patchStr
@@ -149,8 +149,8 @@ namespace Lormerio.Common
         /// <returns>The numeric string format of the baudRate</returns>
         public static string BaudRateToString(BaudRate baudRate)
         {
-            char[] Ntrim = { '_' };
-            return baudRate.ToString().TrimStart(Ntrim);
+            char[] trimChars = { '_' };
+            return baudRate.ToString().TrimStart(trimChars);
         }
 
         public static string USB_DEVICES = "USBSER";
@@ -161,20 +161,20 @@ namespace Lormerio.Common
         /// <returns>Dictionary Key: Port description || Value: Serial Port Name</returns>
         public static System.Collections.Generic.SortedDictionary<string, string> GetComDictionary()
         {
-            System.Collections.Generic.SortedDictionary<string, string> nams = new System.Collections.Generic.SortedDictionary<string, string>();
+            System.Collections.Generic.SortedDictionary<string, string> ports = new System.Collections.Generic.SortedDictionary<string, string>();
             try
             {
                 using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
                     "HARDWARE\\DEVICEMAP\\SERIALCOMM"))
                 {
-                    string[] subkeys = rk.GetValueNames();
+                    string[] valueNames = rk.GetValueNames();
 
-                    for (int j = 0; j < subkeys.Length; j++)
-                        nams.Add((string)rk.GetValue(subkeys[j]), subkeys[j]);
+                    for (int j = 0; j < valueNames.Length; j++)
+                        ports.Add((string)rk.GetValue(valueNames[j]), valueNames[j]);
                 }
             }
             catch { }
-            return nams;
+            return ports;
 
         }
 
@@ -209,11 +209,11 @@ namespace Lormerio.Common
                 using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
                     "HARDWARE\\DEVICEMAP\\SERIALCOMM"))
                 {
-                    string[] subkeys = rk.GetValueNames();
+                    string[] valueNames = rk.GetValueNames();
 
-                    ret = new string[subkeys.Length];
-                    for (int j = 0; j < subkeys.Length; j++)
-                        ret[j] = (string)rk.GetValue(subkeys[j]);
+                    ret = new string[valueNames.Length];
+                    for (int j = 0; j < valueNames.Length; j++)
+                        ret[j] = (string)rk.GetValue(valueNames[j]);
                 }
             }
             catch { ret = new string[0]; }
