@@ -72,8 +72,7 @@ namespace Lormerio.Common
         {
             string revStr = v.Revision.ToString();
             string relStr = "";
-            char zero = '0';
-            char[] trimChars = { zero };
+            char[] trimChars = { '0' };
             string relType = "";
 
             string minVerStr = v.Minor.ToString();
